@@ -14,6 +14,7 @@ public static class Program
     private static readonly Dictionary<string, (Func<GameObject> build, Action play)> Games = new Dictionary<string, (Func<GameObject>, Action)>
     {
         ["circles"] = (CirclesScene.Build, CirclesScene.Play),
+        ["b1"] = (B1Scene.Build, B1Scene.Play),
     };
 
     public static int Main(string[] args)
