@@ -59,6 +59,8 @@ public class G1Line : MonoBehaviour
             // RaycastAll from a mirror's hit point returns that same mirror at the origin, so hits
             // located at the origin are skipped.
             RaycastHit2D firstHit = GetFirstHit(ref hit,ref Origin);
+            // After a mirror its own hit at the origin may be the only one: nothing lies ahead.
+            if (!firstHit.collider) break;
             
             //绘图
             //获取碰撞点
@@ -95,6 +97,8 @@ public class G1Line : MonoBehaviour
                 break;
             }
         }
+        // A line that ends with nothing hit gets its collider shape too.
+        _lineColliders.SetColliderPoints();
     }
 
     private void InitLineRenderer()
