@@ -16,6 +16,7 @@ public static class Program
         ["circles"] = (CirclesScene.Build, CirclesScene.Play),
         ["b1"] = (B1Scene.Build, B1Scene.Play),
         ["g1"] = (G1Scene.Build, G1Scene.Play),
+        ["rocks"] = (RocksScene.Build, RocksScene.Play),
     };
 
     public static int Main(string[] args)
