@@ -17,6 +17,7 @@ public static class Program
         ["b1"] = (B1Scene.Build, B1Scene.Play),
         ["g1"] = (G1Scene.Build, G1Scene.Play),
         ["rocks"] = (RocksScene.Build, RocksScene.Play),
+        ["y1"] = (Y1Scene.Build, Y1Scene.Play),
     };
 
     public static int Main(string[] args)
