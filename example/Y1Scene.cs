@@ -4,6 +4,7 @@ using System.Linq;
 using Cinemachine;
 using TMPro;
 using UnityEngine;
+using UnityEngine.InputSystem;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -82,7 +83,7 @@ public static class Y1Scene
         var transformer = conveyor.Add<Transformer>(("Speed", 0.5f));
 
         var generator = Program.Make("FoodGenerator", at);
-        var generateFoods = generator.Add<GenerateFoods>(("GenerateBottum", generateBottum), ("CheckFood", checkFood), ("timeInterval", 2f), ("orderList", counters));
+        var generateFoods = generator.Add<GenerateFoods>(("GenerateBottum", generateBottum), ("CheckFood", checkFood), ("timeInterval", 1f), ("orderList", counters));
         var controller = customer.Add<CustomerController>(("generateFoods", generateFoods), ("generateBottum", generateBottum), ("Clock", clock),
             ("notices", notices.Add<Notices>(("Duration", 0.5f))), ("playMusic", music.Add<PlayMusic>()), ("generateParent", generateParent),
             ("originalPosition", new Vector3(-12, 0, 0)), ("targetPosition", new Vector3(-5, 0, 0)), ("Duration", 1f),
@@ -197,7 +198,113 @@ public static class Y1Scene
                           $"notice alpha {Find<CanvasGroup>("Notice").alpha:0.00}, music {Find<AudioSource>("Music").isPlaying}");
     }
 
+    public const string PanButton = "<Mouse>/leftButton";
+
+    /// <summary>One frame, with the host's physics turning the pan by its angular velocity.</summary>
+    public static void Step()
+    {
+        Engine.Step(1 / 60f);
+        var pan = GameObject.Find("Pan");
+        if (pan) pan.transform.localRotation *= Quaternion.Euler(0, 0, pan.GetComponent<Rigidbody2D>().angularVelocity * Time.deltaTime);
+    }
+
+    private static void Run(float seconds)
+    {
+        for (int i = (int)Math.Round(seconds * 60); i > 0; i--) Step();
+    }
+
+    /// <summary>Quick presses of the pan button, as a double or triple tap.</summary>
+    public static void Tap(int times)
+    {
+        for (int i = 0; i < times; i++)
+        {
+            InputSystem.Press(PanButton);
+            Step();
+            InputSystem.Release(PanButton);
+            Step();
+        }
+    }
+
+    private static string Order() => string.Join(" ", Foods.Select(food => $"{food} {Find<TextMeshProUGUI>(food + "Count").text}"));
+
+    private static GameObject Bun() => GameObject.Find("GenerateParent").transform.childCount > 0 ? GameObject.Find("GenerateParent").transform.GetChild(0).gameObject : null;
+
+    private static string OnBun() => string.Join(", ", Enumerable.Range(0, Bun().transform.childCount).Select(i => Bun().transform.GetChild(i).name));
+
+    /// <summary>Waits for the next food to fall, lands it on the pan, flips it, and puts it on the bun
+    /// if the order still needs it, else lets it fall off.</summary>
+    private static void Cook(bool followOrder)
+    {
+        GameObject food = null;
+        while (food == null)
+        {
+            Step();
+            food = Engine.Objects.FirstOrDefault(o => o.name.EndsWith("(Clone)") && o.tag != "Y1_Bread" && o.tag.StartsWith("Y1_") && o.transform.parent == null && o.transform.position.y > 4);
+        }
+        var pan = GameObject.Find("Pan");
+        food.transform.position = new Vector3(0, -1.5f, 0);
+        food.SendMessage("OnCollisionEnter2D", new Collision2D(pan.GetComponent<Collider2D>(), pan.GetComponent<Rigidbody2D>(), new Vector2(0, -4), new ContactPoint2D(new Vector2(0, -1.5f), Vector3.up)));
+        GameObject.Find("PanTrigger").SendMessage("OnTriggerStay2D", food.GetComponent<Collider2D>());
+        InputSystem.Press(PanButton);
+        Run(0.5f);
+        Console.WriteLine($"  {food.tag.Substring(3)} on the pan; holding: the pan turned to {pan.transform.eulerAngles.z:0}°, bar alpha {Find<CanvasGroup>("StrengthSlider").alpha} " +
+                          $"at {Find<Slider>("StrengthSlider").value:0.00}, camera size {Find<Cinemachine.CinemachineVirtualCamera>("VirtualCamera").m_Lens.OrthographicSize:0.00}");
+        InputSystem.Release(PanButton);
+        Step();
+        Console.WriteLine($"  released: the pan spins at {pan.GetComponent<Rigidbody2D>().angularVelocity:0}°/s");
+        Run(0.2f);
+        GameObject.Find("PanTrigger").SendMessage("OnTriggerExit2D", food.GetComponent<Collider2D>());
+        var counter = Find<Y1FoodNumber>(food.tag.Substring(3) + "Count");
+        if (followOrder && counter.foodNumber == 0 || !followOrder && Bun().transform.childCount > 0)
+        {
+            food.transform.position = new Vector3(4, -6, 0);
+            Console.WriteLine($"  {food.tag.Substring(3)} flipped off the pan");
+            return;
+        }
+        var bun = Bun();
+        var below = bun.transform.childCount > 0 ? bun.transform.GetChild(bun.transform.childCount - 1).gameObject : null;
+        food.transform.position = bun.transform.position + new Vector3(0, 0.3f * (bun.transform.childCount + 1), 0);
+        bun.SendMessage("OnTriggerEnter2D", food.GetComponent<Collider2D>());
+        if (below) food.SendMessage("OnCollisionEnter2D", new Collision2D(below.GetComponent<Collider2D>(), below.GetComponent<Rigidbody2D>(), new Vector2(0, -5), new ContactPoint2D(food.transform.position, Vector3.up)));
+        Step();
+        Console.WriteLine($"  {food.tag.Substring(3)} flipped onto the bun: {OnBun()}; order left {Order()}");
+        foreach (var effect in Engine.Objects.Where(o => o.GetComponent<ParticleSystem>() != null && o.activeInHierarchy).ToList())
+        {
+            Console.WriteLine($"  {effect.name} at {effect.transform.position} scaled {effect.transform.localScale.x:0.000}, stopped");
+            effect.GetComponent<ParticleSystem>().Stop();
+        }
+    }
+
+    private static void Serve(bool followOrder)
+    {
+        while (Bun() == null || Find<Y1GenerateBottum>("BunGenerator").StopGenerateFood) Step();
+        Console.WriteLine($"serving {(followOrder ? "the order" : "one food")}: order {Order()}, clock {Find<TextMeshProUGUI>("Clock").text}");
+        while (Find<Y1NumberControl>("NumberControl").Foods.Sum(f => f.foodNumber) > 0 && (followOrder || Bun().transform.childCount == 0)) Cook(followOrder);
+        Tap(2);
+        Run(0.3f);
+        var top = Engine.Objects.First(o => o.name == "TopBun(Clone)");
+        Console.WriteLine($"double tap: the top bun drops ({top.GetComponent<Rigidbody2D>().bodyType}), pan sound {GameObject.Find("Pan").GetComponent<AudioSource>().isPlaying}, camera size {Find<Cinemachine.CinemachineVirtualCamera>("VirtualCamera").m_Lens.OrthographicSize:0.00}");
+        Bun().SendMessage("OnTriggerEnter2D", top.GetComponent<Collider2D>());
+        var anim = Find<SetAnim>("Customer");
+        var clock = Find<Y1Clock>("Clock");
+        float before = clock.timeCounter;
+        while (!anim.GenerateRight && !anim.GenerateFalse) Step();
+        Console.WriteLine($"delivered {(anim.GenerateRight ? "right" : "wrong")}: clock {before:0.0} -> {clock.timeCounter:0.0}; new order {Order()}; conveyor offset {Find<SpriteRenderer>("Conveyor").material.mainTextureOffset}");
+        Run(1);
+        if (anim.GenerateRight) anim.SetBoolGenerateRight_False();
+        else anim.SetBoolGenerateFalse_False();
+        Find<CustomerController>("Customer").OpenOrder();
+    }
+
     private static void PlayKitchen()
     {
+        Serve(true);
+        Serve(false);
+        while (Bun() == null || Find<Y1GenerateBottum>("BunGenerator").StopGenerateFood) Step();
+        Cook(false);
+        Tap(3);
+        Console.WriteLine($"triple tap: the burger ({OnBun()}) slides down");
+        Run(0.6f);
+        Console.WriteLine($"  dropped; a new bun {Bun()?.name}");
     }
 }
