@@ -18,6 +18,7 @@ public static class Program
         ["g1"] = (G1Scene.Build, G1Scene.Play),
         ["rocks"] = (RocksScene.Build, RocksScene.Play),
         ["y1"] = (Y1Scene.Build, Y1Scene.Play),
+        ["quiz"] = (QuizScene.Build, QuizScene.Play),
     };
 
     public static int Main(string[] args)
