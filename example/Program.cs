@@ -63,16 +63,6 @@ public static class Program
         return target;
     }
 
-    /// <summary>Reads a field, private ones too.</summary>
-    public static TValue Get<TValue>(this object target, string field)
-    {
-        for (var t = target.GetType(); ; t = t.BaseType)
-        {
-            var info = t.GetField(field, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (info != null) return (TValue)info.GetValue(target);
-        }
-    }
-
     /// <summary>The live objects with the given name.</summary>
     public static List<GameObject> Named(string name) => Engine.Objects.Where(o => o.name == name).ToList();
 }

@@ -60,10 +60,12 @@ public static class RocksScene
 
     public static void Click(string button) => GameObject.Find(button).GetComponent<Button>().OnPointerClick(new PointerEventData());
 
-    public static List<Rock> Rocks() => GameObject.Find("RockGenerator").GetComponentsInChildren();
-
-    private static List<Rock> GetComponentsInChildren(this GameObject generator) =>
-        Enumerable.Range(0, generator.transform.childCount).Select(i => generator.transform.GetChild(i).GetComponent<Rock>()).ToList();
+    /// <summary>The generator's children: the rocks, in spawn order.</summary>
+    public static List<Rock> Rocks()
+    {
+        var generator = GameObject.Find("RockGenerator").transform;
+        return Enumerable.Range(0, generator.childCount).Select(i => generator.GetChild(i).GetComponent<Rock>()).ToList();
+    }
 
     public static void Play()
     {

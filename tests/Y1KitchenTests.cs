@@ -204,7 +204,8 @@ public class Y1KitchenTests
             var top = Program.Named("TopBun(Clone)").Single();
             bun.SendMessage("OnTriggerEnter2D", top.GetComponent<Collider2D>());
             Assert.Same(bun.transform, top.transform.parent);
-            Assert.All(bun.GetComponentsInChildren(), b => Assert.Equal(b == top.GetComponent<Rigidbody2D>() ? RigidbodyType2D.Dynamic : RigidbodyType2D.Static, b.bodyType));
+            var bodies = Enumerable.Range(0, bun.transform.childCount).Select(i => bun.transform.GetChild(i).GetComponent<Rigidbody2D>());
+            Assert.All(bodies, b => Assert.Equal(b == top.GetComponent<Rigidbody2D>() ? RigidbodyType2D.Dynamic : RigidbodyType2D.Static, b.bodyType));
             Engine.Run(1.45f, 0.01f);
             Assert.False(Find<Transformer>("Conveyor").isTransforming);
             float time = clock.timeCounter;
@@ -267,10 +268,4 @@ public class Y1KitchenTests
         Engine.Step(0.01f);
         Assert.False(food);
     }
-}
-
-internal static class Children
-{
-    public static Rigidbody2D[] GetComponentsInChildren(this GameObject bun) =>
-        Enumerable.Range(0, bun.transform.childCount).Select(i => bun.transform.GetChild(i).GetComponent<Rigidbody2D>()).ToArray();
 }

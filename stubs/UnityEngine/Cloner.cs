@@ -32,7 +32,7 @@ namespace UnityEngine
                 : t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t));
 
         /// <summary>Leaves no serialized string, list, array or [Serializable] field null.</summary>
-        internal static object FillDefaults(object target)
+        internal static void FillDefaults(object target)
         {
             foreach (var f in SerializedFields(target.GetType()))
             {
@@ -44,7 +44,6 @@ namespace UnityEngine
                 if (!(value is string || value is IList)) FillDefaults(value);
                 f.SetValue(target, value);
             }
-            return target;
         }
     }
 
