@@ -22,20 +22,16 @@ namespace UnityEngine.InputSystem
         public string name { get; }
         public InputActionType type { get; }
         public string binding { get; }
-        public bool enabled { get; private set; }
-
         public event Action<CallbackContext> started, performed, canceled;
 
         public void Enable()
         {
-            enabled = true;
             if (!InputSystem.enabledActions.Contains(this)) InputSystem.enabledActions.Add(this);
         }
 
         /// <summary>A disabled action hears no device and reads its default value.</summary>
         public void Disable()
         {
-            enabled = false;
             value = null;
             InputSystem.enabledActions.Remove(this);
         }
@@ -55,7 +51,6 @@ namespace UnityEngine.InputSystem
         {
             public CallbackContext(InputAction action) { this.action = action; }
             public InputAction action { get; }
-            public TValue ReadValue<TValue>() where TValue : struct => action.ReadValue<TValue>();
         }
     }
 

@@ -102,7 +102,7 @@ namespace UnityEngine
                 case Object o:
                     return map.TryGetValue(o, out var mapped) ? mapped : o;
                 case UnityEvent e:
-                    return e.Copy(target => target is Object o && map.TryGetValue(o, out var m) ? m : target);
+                    return e.Copy(target => Value(target, map));
                 case Array a:
                     var array = (Array)a.Clone();
                     for (int i = 0; i < a.Length; i++) array.SetValue(Value(a.GetValue(i), map), i);

@@ -69,7 +69,6 @@ namespace UnityEngine
         }
 
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public struct RaycastHit2D
@@ -77,7 +76,6 @@ namespace UnityEngine
         public Vector2 point, normal;
         public float distance;
         public Collider2D collider;
-        public Transform transform => collider.transform;
     }
 
     public static class Physics2D

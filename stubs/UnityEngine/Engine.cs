@@ -30,7 +30,6 @@ namespace UnityEngine
         {
             SynchronizationContext.SetSynchronizationContext(context);
             frame++;
-            Time.unscaledDeltaTime = seconds;
             Time.deltaTime = seconds * Time.timeScale;
             now += Time.deltaTime;
             Time.time = (float)now;
@@ -83,7 +82,7 @@ namespace UnityEngine
             InputSystem.InputSystem.enabledActions.Clear();
             now = 0;
             frame = 0;
-            Time.time = Time.deltaTime = Time.unscaledDeltaTime = 0;
+            Time.time = Time.deltaTime = 0;
             Time.timeScale = 1;
             SynchronizationContext.SetSynchronizationContext(context);
         }
@@ -224,7 +223,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static float timeScale { get; set; } = 1;
         public static float fixedDeltaTime { get; set; } = 0.02f;
