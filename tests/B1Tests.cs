@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -77,23 +76,15 @@ public class B1Tests
     [Fact]
     public void TheGameIsFinishedOnceTheBarIsFull()
     {
-        var log = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(log);
-        try
+        for (int round = 0; round < 3; round++)
         {
-            for (int round = 0; round < 3; round++)
+            Assert.DoesNotContain("Congratulations", TestLog.Logged(() =>
             {
                 CopyModel();
                 Engine.Run(0.9f, 0.01f);
-                Assert.DoesNotContain("Congratulations", log.ToString());
-                Engine.Run(0.2f, 0.01f);
-                Assert.Equal(round == 2, log.ToString().Contains("Congratulations, you have finished the game!"));
-            }
-        }
-        finally
-        {
-            Console.SetOut(console);
+            }));
+            string log = TestLog.Logged(() => Engine.Run(0.2f, 0.01f));
+            Assert.Equal(round == 2, log.Contains("Congratulations, you have finished the game!"));
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -43,16 +42,11 @@ public class G1Tests
         return Enumerable.Range(0, renderer.positionCount).Select(i => (Vector2)renderer.GetPosition(i)).ToArray();
     }
 
-    private string Retrace(Vector2 cell)
+    private static string Retrace(Vector2 cell) => TestLog.Logged(() =>
     {
-        var log = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(log);
         G1Scene.Click(cell);
         Engine.Run(0.2f, 0.01f);
-        Console.SetOut(console);
-        return log.ToString();
-    }
+    });
 
     [Fact]
     public void PointsDirectionAndRocksArePlacedOnFreeRandomCells()

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using GlmUnity;
 using TMPro;
@@ -28,22 +27,6 @@ public class QuizTests
     }
 
     private static string Label(Button button) => button.GetComponentInChildren<TextMeshProUGUI>().text;
-
-    private static string Logged(Action action)
-    {
-        var log = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(log);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return log.ToString();
-    }
 
     [Fact]
     public void EachRoundShowsThePrefetchedQuestionWithFadingButtons()
@@ -88,7 +71,7 @@ public class QuizTests
         Assert.Equal((second, "都不选"), (data.QA_Data[1].Data_question, data.QA_Data[1].Data_answer));
         QuizScene.RunUntilOpen();
         string third = question.text, last = Label(QuizScene.Buttons()[2]);
-        string log = Logged(() =>
+        string log = TestLog.Logged(() =>
         {
             QuizScene.Click(QuizScene.Buttons()[2]);
             Engine.Step(1 / 60f);
@@ -135,7 +118,7 @@ public class QuizTests
         Assert.Equal(new[] { "龙", "凤凰" }, filled.Select(b => b.GetComponentInChildren<TextMeshProUGUI>().text));
 
         object result = "";
-        Assert.Contains("提取选项信息失败", Logged(() => result = filler.FillAnswer("没有选项", buttons).Result));
+        Assert.Contains("提取选项信息失败", TestLog.Logged(() => result = filler.FillAnswer("没有选项", buttons).Result));
         Assert.Null(result);
     }
 }

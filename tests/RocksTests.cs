@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -146,14 +145,10 @@ public class RocksTests
         RocksScene.Click("ResumeButton");
         Assert.Equal(1, Time.timeScale);
 
-        var log = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(log);
         score.score = 49;
-        Engine.Run(0.2f, 0.1f);
-        Console.SetOut(console);
+        string log = TestLog.Logged(() => Engine.Run(0.2f, 0.1f));
         Assert.Equal(50, score.score);
-        Assert.Contains("You Win!", log.ToString());
+        Assert.Contains("You Win!", log);
         Assert.Equal(0, Time.timeScale);
 
         RocksScene.Click("ResumeButton");
