@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Vector3 = UnityEngine.Vector3;
 
@@ -46,8 +47,9 @@ public class G1Line : MonoBehaviour
         InitLineRenderer();
         //初始化Collider
         _lineColliders.InitCollider();
-        // Ends only through a break; mirrors arranged so the beam keeps bouncing would keep this
-        // loop running.
+        // Ends only through a break; a beam that comes back to a mirror along a way it has already
+        // gone would go round for ever, so the line ends there.
+        var traced = new List<(Collider2D, Vector3)>();
         while (true)
         {
             RaycastHit2D[] hit = Physics2D.RaycastAll(Origin, direction.normalized, Distance,_layer);
@@ -75,6 +77,8 @@ public class G1Line : MonoBehaviour
             //判断是否为反射层
             if (firstHit.collider.gameObject.transform.CompareTag("G1_Mirror"))
             {
+                if (traced.Exists(t => t.Item1 == firstHit.collider && Vector3.Dot(t.Item2, direction) > 0.99f)) break;
+                traced.Add((firstHit.collider, direction));
                 //改变坐标和方向
                 Origin = firstHit.point;
                 // The reflected direction becomes the next ray, starting where this one hit.

@@ -84,15 +84,17 @@ public class GenerateRock : MonoBehaviour
             yield return new WaitForSeconds(waitTime);
             float x = Random.Range(-_RangeX, _RangeX);
             float y = 5.5f;
+            int tries = 0;
             foreach (int ID in rockData.RockDatas.Keys)
             {
-                // Only x is rerolled here. If no x fits across the range, the loop never ends.
-                while (GetRocksDistance(rockData.RockDatas[ID], new Vector2(x, y)) * RocksAddmultiplier < _MinDistance)
+                // Only x is rerolled here, 100 times at most: if no x fits across the range, no
+                // rock spawns this time.
+                while (GetRocksDistance(rockData.RockDatas[ID], new Vector2(x, y)) * RocksAddmultiplier < _MinDistance && tries++ < 100)
                 {
                     x = Random.Range(-_RangeX, _RangeX);
                 }
             }
-            Generate(new Vector2(x, y));
+            if (tries <= 100) Generate(new Vector2(x, y));
         }
 
     }

@@ -114,8 +114,9 @@ public class M_AIQA : MonoBehaviour
                     }
                     else if (line.StartsWith("["))
                     {
-                        // A "[" line without "]" gives a negative length and Substring throws.
-                        data.Question = line.Substring(line.IndexOf("[") + 1, line.IndexOf("]") - line.IndexOf("[") - 1);
+                        // A "[" line without "]" runs to the line's end.
+                        int end = line.IndexOf("]") < 0 ? line.Length : line.IndexOf("]");
+                        data.Question = line.Substring(line.IndexOf("[") + 1, end - line.IndexOf("[") - 1);
                     }
                 }
             }

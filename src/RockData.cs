@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 [System.Serializable]
@@ -19,15 +20,15 @@ public class RockData : MonoBehaviour
         for (int i = 0; i < transform.childCount; i++)
         {
             Vector2 ChildPosition = transform.GetChild(i).position;
-            // Child index is treated as ID; the update stops at the first index with no matching
-            // key. Once rocks are removed, indexes and IDs no longer match.
-            if (RockDatas.ContainsKey(i))
+            // The ID is the number in the rock's name, as GenerateRock gives it; a rock whose key is
+            // already removed is skipped.
+            if (int.TryParse(Regex.Match(transform.GetChild(i).name, "\\d+").Value, out int ID) && RockDatas.ContainsKey(ID))
             {
-                RockDatas[i] = ChildPosition;
+                RockDatas[ID] = ChildPosition;
             }
             else
             {
-                return; 
+                continue; 
             }
         }
     }

@@ -47,7 +47,7 @@ public class Y1Clock : MonoBehaviour
     {
         if (timeCounter > 0)
         {
-            timeCounter -= Time.deltaTime;
+            timeCounter = Mathf.Max(timeCounter - Time.deltaTime, 0);
         }
         else
         {

@@ -38,6 +38,7 @@ public class Y1PlayerControllor : MonoBehaviour
     /// double tap and 3 a triple tap.
     /// </summary>
     private int _clickCount = 1; // 双击信号
+    private bool _doubleChecking;
 
     [HideInInspector]
     public GameObject  NewBreadBottom;
@@ -88,6 +89,8 @@ public class Y1PlayerControllor : MonoBehaviour
     private void OnDisable()
     {
         inputSystem.Disable();
+        // Disabling stops the check's coroutine, so a new one may start when enabled again.
+        _doubleChecking = false;
     }
 
     private void PanStartCharge(InputAction.CallbackContext context)
@@ -224,9 +227,10 @@ public class Y1PlayerControllor : MonoBehaviour
     public void CheckClickCount()
     {
         // Both tap actions are skipped while StopGenerateFood is true, and the count then stays as
-        // it is.
-        if (_clickCount == 2 && !generateBottum.StopGenerateFood) //双击了！起飞！
+        // it is. One double-tap check runs at a time.
+        if (_clickCount == 2 && !generateBottum.StopGenerateFood && !_doubleChecking) //双击了！起飞！
         {
+            _doubleChecking = true;
             StartCoroutine(DoubbleCheck());
         }
         else if (_clickCount == 3 && !generateBottum.StopGenerateFood) //三击删除汉堡
@@ -234,6 +238,10 @@ public class Y1PlayerControllor : MonoBehaviour
                 // NewBreadBottom must be assigned and carry Y1DeleteHumburger.
                 NewBreadBottom.GetComponent<Y1DeleteHumburger>().DeleteHumburger();
                 _clickCount = 1;
+        }
+        else if (_clickCount > 3) //多于三击不算
+        {
+            _clickCount = 1;
         }
     } 
     
@@ -253,6 +261,7 @@ public class Y1PlayerControllor : MonoBehaviour
         }
         // Whatever count is left after the wait is reset, including counts above 3.
         _clickCount = 1;
+        _doubleChecking = false;
     }
     
     private void Update()

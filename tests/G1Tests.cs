@@ -116,4 +116,18 @@ public class G1Tests
         Assert.Equal(2, LinePoints().Length);
         Assert.Equal(LinePoints(), laser.GetComponent<EdgeCollider2D>().points);
     }
+
+    [Fact]
+    public void ABeamThatComesRoundAgainEndsWhereItClosesTheLoop()
+    {
+        Arrange();
+        // "/" at (4, 5) and (1, 7), "\" at (4, 7) and (1, 5): right, up, left, down and right again.
+        foreach (var cell in new[] { new Vector2(4, 5), new Vector2(4, 7), new Vector2(4, 7), new Vector2(1, 7), new Vector2(1, 5) })
+            Retrace(cell);
+        Assert.True(TestLog.EndsInTime(() => Retrace(new Vector2(1, 5))));
+        var points = LinePoints();
+        Assert.Equal(6, points.Length);
+        Assert.True((points[5] - points[1]).magnitude < 0.01f);
+        Assert.Equal(points, laser.GetComponent<EdgeCollider2D>().points);
+    }
 }

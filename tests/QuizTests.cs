@@ -102,6 +102,15 @@ public class QuizTests
     }
 
     [Fact]
+    public void AQuestionWithoutItsClosingBracketRunsToTheLineEnd()
+    {
+        GlmHandler.Responder = (history, temperature, tools) => new SendData("assistant", "[你最怕什么？\n(A) 黑暗\n(B) 孤独");
+        QuizScene.RunUntilOpen();
+        Assert.Equal("你最怕什么？", question.text);
+        Assert.Equal(new[] { " 黑暗", " 孤独" }, QuizScene.Buttons().Select(Label));
+    }
+
+    [Fact]
     public void FillAnswerAsksForOneAnswerPerButtonAndWritesTheLabels()
     {
         var filler = GameObject.Find("AnswerFiller").GetComponent<M_AIFillAnswer>();

@@ -92,6 +92,20 @@ public class RocksTests
     }
 
     [Fact]
+    public void WithNoRoomAtTheTopTheStreamWaitsForIt()
+    {
+        var data = generator.GetComponent<RockData>();
+        generator.GetComponent<GenerateRock>().Set("_RangeX", 1f);
+        data.RockDatas.Add(100, new Vector2(0, 5.5f));
+        RocksScene.Click("StartButton");
+        Assert.True(TestLog.EndsInTime(() => Engine.Run(1.1f, 0.01f)));
+        Assert.DoesNotContain(RocksScene.Rocks(), r => r.transform.position.y > 4);
+        data.RockDatas.Remove(100);
+        Engine.Run(1.1f, 0.01f);
+        Assert.Contains(RocksScene.Rocks(), r => r.transform.position.y > 4);
+    }
+
+    [Fact]
     public void GrayRocksCrumbleAfterATouchAndLowRocksAreRemovedWithTheirEntry()
     {
         var data = generator.GetComponent<RockData>();
@@ -104,6 +118,9 @@ public class RocksTests
         Engine.Step(0.05f);
         Assert.False(rock);
         Assert.False(data.RockDatas.ContainsKey(1));
+        Engine.Run(0.5f, 0.01f);
+        var third = RocksScene.Rocks().Single(r => r.name == "Rock3");
+        Assert.InRange(((Vector2)third.transform.position - data.RockDatas[3]).magnitude, 0, 0.011f);
 
         var gray = UnityEngine.Object.Instantiate(Program.Named("GrayRock").Single(), generator.transform);
         gray.name = "Rock9";

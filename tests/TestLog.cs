@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading.Tasks;
 
 internal static class TestLog
 {
@@ -19,4 +20,8 @@ internal static class TestLog
         }
         return log.ToString();
     }
+
+    /// <summary>Whether the action ends within five seconds. It runs on another thread, so a hang
+    /// fails the test instead of stopping the run.</summary>
+    public static bool EndsInTime(Action action) => Task.Run(action).Wait(5000);
 }

@@ -177,6 +177,11 @@ public class Y1KitchenTests
         Engine.Run(0.5f, 0.01f);
         InputSystem.Release(Y1Scene.PanButton);
         Engine.Run(2, 0.01f);
+        // Taps past three are dropped, so a double tap still works after them.
+        bunGenerator.StopGenerateFood = true;
+        Y1Scene.Tap(4);
+        bunGenerator.StopGenerateFood = false;
+        Engine.Run(0.3f, 0.01f);
         Y1Scene.Tap(2);
         Engine.Run(0.25f, 0.01f);
         Assert.Equal(RigidbodyType2D.Dynamic, Program.Named("TopBun(Clone)").Single().GetComponent<Rigidbody2D>().bodyType);
@@ -184,8 +189,11 @@ public class Y1KitchenTests
         Assert.True(bunGenerator.StopGenerateFood);
         Engine.Run(0.15f, 0.01f);
         Assert.Equal(4.5f, lens.m_Lens.OrthographicSize, 1);
+        // A double tap while the burger ships is kept for later, not read as a second delivery.
+        Y1Scene.Tap(2);
         Engine.Run(0.4f, 0.01f);
         Assert.Equal(5, lens.m_Lens.OrthographicSize);
+        Assert.Single(Program.Named("TopBun(Clone)"));
     }
 
     [Fact]

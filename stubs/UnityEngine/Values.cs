@@ -169,6 +169,7 @@ namespace UnityEngine
         public static float Sqrt(float f) => (float)Math.Sqrt(f);
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
         public static int FloorToInt(float f) => (int)Math.Floor(f);
+        public static float Max(float a, float b) => Math.Max(a, b);
     }
 
     public static class Random
