@@ -26,10 +26,6 @@ public class RockData : MonoBehaviour
             {
                 RockDatas[ID] = ChildPosition;
             }
-            else
-            {
-                continue; 
-            }
         }
     }
     private void Update()
