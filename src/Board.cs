@@ -42,7 +42,7 @@ public class Board : MonoBehaviour
             transform.DORotate(new Vector3(0, 0, 0), 0.3f).OnComplete(() =>
             {
                 DOVirtual.DelayedCall(0.8f, ViewIn);   
-            }); ;
+            });
             Word.GetComponent<SpriteRenderer>().sprite = sprites[1];};
 
     }

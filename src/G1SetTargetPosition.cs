@@ -7,7 +7,7 @@ public class G1SetTargetPosition : MonoBehaviour
     public Vector3 SetPosition(ref Vector2 targetPositionNumber)
     {
 
-        GameObject button = buttonData.Buttons.TryGetValue(targetPositionNumber, out var gameObject) ? gameObject : null;
+        buttonData.Buttons.TryGetValue(targetPositionNumber, out GameObject button);
 
         if (button != null)
         {
@@ -15,9 +15,7 @@ public class G1SetTargetPosition : MonoBehaviour
             // Converts the rect centre to world space; z is forced to 1 for placed objects.
             Vector2 buttonPosition = rectTransform.TransformPoint(rectTransform.rect.center);
 
-            Vector3 position = new Vector3(buttonPosition.x, buttonPosition.y, 1);
-
-            return position;
+            return new Vector3(buttonPosition.x, buttonPosition.y, 1);
         }
         else
         {

@@ -50,7 +50,7 @@ public class GenerateFoods : MonoBehaviour
         // Checked again after the delay because food may have landed in the meantime.
         if (!CheckFood.isFoodOnPan)
         {
-            GameObject foodObj = (GameObject)Instantiate(Foods[index]);
+            GameObject foodObj = Instantiate(Foods[index]);
             Debug.Log(foodObj.transform.position);
             foodObj.SetActive(true);
             index = IndexNumber();

@@ -93,7 +93,6 @@ public class M_AIQA : MonoBehaviour
         {
             string line;
             int lineCount = 0;
-            int chooseCount = 0;
             using (StringReader counter = new StringReader(GeneratedText))
             {
                 while (counter.ReadLine() != null)
@@ -110,7 +109,6 @@ public class M_AIQA : MonoBehaviour
                     if (line.StartsWith("("))
                     {
                         data.Chooses.Add(line.Substring(line.IndexOf(")") + 1, line.Length - line.IndexOf(")") - 1));
-                        chooseCount++;
                     }
                     else if (line.StartsWith("["))
                     {

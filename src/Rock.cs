@@ -11,10 +11,9 @@ public class Rock : MonoBehaviour
     {
         if (transform.position.y <= -5.5f && rockData)
         {
-            string words = "\\d+";
             // Takes the first digit run in the name, so "Rock12" gives 12. Any other digits in the
             // name would break this.
-            int toDelete_ID = int.Parse(Regex.Matches(gameObject.name, words)[0].Value);
+            int toDelete_ID = int.Parse(Regex.Matches(gameObject.name, "\\d+")[0].Value);
             
             rockData.RockDatas.Remove(toDelete_ID);
             Debug.Log(rockData.RockDatas.Count);

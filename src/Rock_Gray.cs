@@ -22,10 +22,9 @@ public class Rock_Gray : Rock
         FullTime -= Time.deltaTime;
         if (FullTime <= 0)
         {
-            string words = "\\d+";
             // Removes the same key that Rock uses. If both conditions meet in one frame, Destroy
             // is called twice and Remove runs on a key already gone.
-            int toDelete_ID = int.Parse(Regex.Matches(gameObject.name, words)[0].Value);
+            int toDelete_ID = int.Parse(Regex.Matches(gameObject.name, "\\d+")[0].Value);
             rockData.RockDatas.Remove(toDelete_ID);
             Debug.Log(rockData.RockDatas.Count);
             Destroy(gameObject);

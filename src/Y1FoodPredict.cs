@@ -9,8 +9,7 @@ public class Y1FoodPredict : MonoBehaviour
     void predictedImage()
     { 
         // The index is read every frame and must be a valid index into FoodSprites.
-        var index1 = generateFoods.index;
-        this.GetComponent<SpriteRenderer>().sprite = FoodSprites[index1];
+        this.GetComponent<SpriteRenderer>().sprite = FoodSprites[generateFoods.index];
     }
     #endregion
 
