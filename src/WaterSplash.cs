@@ -26,20 +26,20 @@ public class WaterSplash : MonoBehaviour {
         thenewWater.transform.rotation = Quaternion.Euler(-angle, -90, 90);
 
         //根据物体的下落速度、质量大小缩放水花
-        float currentVelocity = collision.relativeVelocity.magnitude * collision.rigidbody.mass / Time.fixedDeltaTime;
+        float impact = collision.relativeVelocity.magnitude * collision.rigidbody.mass / Time.fixedDeltaTime;
         // Impact value is relative speed times mass divided by the physics step, and splash scale
         // is that value over 420, capped at 1. Example: speed 2, mass 0.1, step 0.02 gives 10, so
         // the scale is about 0.024.
-        float xnumbberr;
-        if (currentVelocity < 420)
+        float scale;
+        if (impact < 420)
         {
-            xnumbberr = currentVelocity / 420;
+            scale = impact / 420;
         }
         else
         {
-            xnumbberr = 1;
+            scale = 1;
         }
-        thenewWater.transform.localScale = new Vector3(thenewWater.transform.localScale.x * xnumbberr, thenewWater.transform.localScale.y * xnumbberr, thenewWater.transform.localScale.z * xnumbberr);
+        thenewWater.transform.localScale = new Vector3(thenewWater.transform.localScale.x * scale, thenewWater.transform.localScale.y * scale, thenewWater.transform.localScale.z * scale);
         
         // Relies on the collision having at least one contact point and a rigidbody.
         thenewWater.transform.position = collision.contacts[0].point;

@@ -13,7 +13,7 @@ public class Y1Clock : MonoBehaviour
     #endregion   
 
     #region 几个一直变化的时间
-    float milliseconds;
+    float hundredths;
     int minutes;
     int seconds;
     #endregion
@@ -62,8 +62,8 @@ public class Y1Clock : MonoBehaviour
         minutes = Mathf.FloorToInt(timeCounter / 60);
         // The third field is hundredths of a second. Example: 75.4 gives 1 minute, 15 seconds and
         // 40, shown as "01:15:40".
-        milliseconds = Mathf.FloorToInt((timeCounter - minutes * 60 - seconds) * 100);
-        Text.text = minutes.ToString("00") + ":" + seconds.ToString("00") + ":" + milliseconds.ToString("00");
+        hundredths = Mathf.FloorToInt((timeCounter - minutes * 60 - seconds) * 100);
+        Text.text = minutes.ToString("00") + ":" + seconds.ToString("00") + ":" + hundredths.ToString("00");
     }
 
     void ChangeColor()

@@ -32,17 +32,17 @@ public class Y1NumberControl : MonoBehaviour
     { 
         var list = new int[4];
         // The integer range excludes its upper bound, so the budget is from Max-2 to Max.
-        var Number = Random.Range(MaxNumberOfFoods - 2, MaxNumberOfFoods + 1);
+        var budget = Random.Range(MaxNumberOfFoods - 2, MaxNumberOfFoods + 1);
 
         for (int i = 0; i < Foods.Count; i++)
         {
-            var number = Random.Range(1, MaxNumberOfFood+1);
+            var count = Random.Range(1, MaxNumberOfFood+1);
             // A count is kept only if the budget stays above zero, and skipped slots get 0.
             // Example: budget 5 with draws 2, 2, 3 gives 2, 2, 0.
-            if (Number - number > 0)
+            if (budget - count > 0)
             {
-                Number -= number;
-                list[i] = number;
+                budget -= count;
+                list[i] = count;
             }
             else
             {
