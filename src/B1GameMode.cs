@@ -35,11 +35,11 @@ public class B1GameMode : MonoBehaviour
         {
             // Holding the coroutine stops Update from starting a second win while one is still
             // waiting.
-            WinCoroutine = StartCoroutine(IsWin());
+            WinCoroutine = StartCoroutine(Win());
         }
     }
     //胜利情况
-    IEnumerator IsWin()
+    IEnumerator Win()
     {
         // Both grids stay locked during the wait so no click can change either pattern before the
         // new round is built.

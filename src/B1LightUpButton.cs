@@ -21,11 +21,11 @@ public class B1LightUpButton : MonoBehaviour
     private void Awake()
     {
         button = GetComponent<Button>();
-        button.onClick.AddListener(LineUp);
+        button.onClick.AddListener(ToggleRowAndColumn);
     }
 
     //一横一竖点亮
-    private void LineUp()
+    private void ToggleRowAndColumn()
     {
         // Vector2.zero means no grid position was assigned, since B1ButtonData numbers from 1.
         if (position != Vector2.zero)

@@ -116,14 +116,14 @@ public class G1Line : MonoBehaviour
         }
     }
 
-    private RaycastHit2D GetFirstHit(ref RaycastHit2D[] hits, ref Vector3 LineUpPosition)
+    private RaycastHit2D GetFirstHit(ref RaycastHit2D[] hits, ref Vector3 origin)
     {
         // If every hit lies at the origin, a default hit with no collider is returned.
         RaycastHit2D firstHit = new RaycastHit2D();
         for (int i = 0; i < hits.Length; i++)
         {
             Debug.Log(hits[i].collider.gameObject.name);
-            if (hits[i].point != (Vector2) LineUpPosition)
+            if (hits[i].point != (Vector2) origin)
             {
                 firstHit = hits[i];
                 Debug.Log(firstHit.point);

@@ -12,7 +12,7 @@ public class Y1Food : MonoBehaviour
         }
     }
 
-    public void DestoryFood()
+    public void DestroyFoodAtGameEnd()
     {
         // All food is removed once the game has ended.
         if (customerController.End)
@@ -24,7 +24,7 @@ public class Y1Food : MonoBehaviour
     private void Update()
     {
         DestroyFood(-5);
-        DestoryFood();
+        DestroyFoodAtGameEnd();
     }
 
    
