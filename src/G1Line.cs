@@ -90,17 +90,14 @@ public class G1Line : MonoBehaviour
                 if (firstHit.collider.gameObject.transform.CompareTag("G1_Destination"))
                 {
                     Debug.Log("到达终点");
-                    _lineColliders.SetColliderPoints();
                     break;
                 }
 
-                // The collider shape is applied only when the line ends, after all points are
-                // added.
-                _lineColliders.SetColliderPoints();
                 break;
             }
         }
-        // A line that ends with nothing hit gets its collider shape too.
+        // The collider shape is applied only when the line ends, after all points are
+        // added.
         _lineColliders.SetColliderPoints();
     }
 
