@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using Random = UnityEngine.Random;
 
 public class B1Tests
 {
@@ -13,6 +14,8 @@ public class B1Tests
     public B1Tests()
     {
         Engine.Reset();
+        // Seeded: a new round's clicks can undo the last target, and a blank target is won at once.
+        Random.InitState(1);
         B1Scene.Build();
         player = GameObject.Find("PlayerGrid").GetComponent<B1ButtonData>();
         model = GameObject.Find("ModelGrid").GetComponent<B1ButtonData>();
